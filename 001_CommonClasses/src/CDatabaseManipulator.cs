@@ -149,7 +149,7 @@ namespace CommonClasses
             {
                 CProductTreeNode _f = findNode(_id);
                 if (_f != null)
-                    return _f.m_parent.m_current;
+                    return _f.m_current;
                 return null;
             }
             public CProductTreeNode addChild(CProductType _pt)
@@ -163,9 +163,7 @@ namespace CommonClasses
                 CProductTreeNode nd_rm = findNode(_id);
                 if (nd_rm != null)
                 {
-                    // Removes through this node's parent, so it only works when the target is a
-                    // direct child of m_parent.
-                    m_parent.m_child.Remove(nd_rm);
+                    nd_rm.m_parent.m_child.Remove(nd_rm);
                     nd_rm.m_parent = null;
                 }
             }

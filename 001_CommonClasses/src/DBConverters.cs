@@ -307,12 +307,14 @@ namespace CommonClasses
 					m_current_transaction.Commit();
 					m_current_transaction.Dispose();
 					m_current_transaction = null;
+					_db.Transaction = null;
 				}
 				catch (Exception e)
 				{
 					m_current_transaction.Rollback();
 					m_current_transaction.Dispose();
 					m_current_transaction = null;
+					_db.Transaction = null;
 
 					throw;
 				}

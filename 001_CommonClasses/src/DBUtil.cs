@@ -186,8 +186,8 @@ namespace CommonClasses
         }
 
         /// <summary>
-        /// Each argument must be an object with public Name and Value properties, such as new {
-        /// Name = "col", Value = x }.
+        /// Each argument must be an object with public Key and Value properties, such as a
+        /// KeyValuePair.
         /// </summary>
         public static uint addRowToTable(OleDbConnection _odb, OleDbTransaction transaction, String _name, params Object[] _params)
         {
@@ -275,7 +275,7 @@ namespace CommonClasses
             PropertyInfo[] pis = type.GetProperties();
 
 
-            var name = pis.First(v => v.Name == "Name");
+            var name = pis.First(v => v.Name == "Key");
             var value = pis.First(v => v.Name == "Value");
 
             if (name == null || value == null)

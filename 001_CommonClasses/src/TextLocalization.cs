@@ -9,7 +9,7 @@ namespace CommonClasses
     {
         protected ResourceManager m_res_man;
         
-        public TextLocalization(string _path, Assembly _ass)
+        public TextLocalization(string _path, Assembly _ass = null)
         {
             Assembly lass = _ass;
 

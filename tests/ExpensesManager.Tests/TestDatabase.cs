@@ -1,0 +1,31 @@
+using System;
+using System.Globalization;
+using System.IO;
+using CommonClasses;
+using Mono.Data.Sqlite;
+
+namespace ExpensesManager.Tests
+{
+    // A database file made from an SQL script of Data/ (db.sql is the program's default database).
+    static class TestDatabase
+    {
+        public static string create(string _script = "db.sql")
+        {
+            string v_path = Path.Combine(Path.GetTempPath(), "em_" + Guid.NewGuid().ToString("N") + ".mdb");
+            string v_dir = AppDomain.CurrentDomain.BaseDirectory;
+            using (SqliteConnection v_conn = new SqliteConnection("Data Source=" + v_path))
+            {
+                v_conn.Open();
+                new SqliteCommand(File.ReadAllText(Path.Combine(v_dir, "Data", _script)), v_conn).ExecuteNonQuery();
+            }
+            return v_path;
+        }
+
+        public static CDatabaseManipulator connect(string _script = "db.sql")
+        {
+            CDatabaseManipulator v_db = new CDatabaseManipulator(create(_script), new CultureInfo("en-US"));
+            v_db.Connect();
+            return v_db;
+        }
+    }
+}
