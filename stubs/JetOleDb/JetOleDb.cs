@@ -183,7 +183,7 @@ namespace System.Data.OleDb
             using (SqliteDataReader v_reader = v_cmd.ExecuteReader())
             {
                 DataTable v_schema = v_reader.GetSchemaTable();
-                string[] v_names = Enumerable.Range(0, v_reader.FieldCount).Select(v_reader.GetName).ToArray();
+                string[] v_names = Enumerable.Range(0, v_reader.FieldCount).Select(i => Regex.Replace(v_reader.GetName(i), @":\d+$", "")).ToArray();
                 List<object[]> v_rows = new List<object[]>();
                 while (v_reader.Read())
                 {
