@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using CommonClasses;
 using Mono.Data.Sqlite;
 
@@ -24,8 +26,32 @@ namespace ExpensesManager.Tests
         public static CDatabaseManipulator connect(string _script = "db.sql")
         {
             CDatabaseManipulator v_db = new CDatabaseManipulator(create(_script), new CultureInfo("en-US"));
-            v_db.Connect();
+            closingMessageBoxes(v_db.Connect);
             return v_db;
+        }
+
+        // Runs _action, closing each modal window it opens (a MessageBox of Connect); tells whether one opened.
+        public static bool closingMessageBoxes(Action _action)
+        {
+            bool v_shown = false;
+            EventHandler v_close = (s, e) =>
+            {
+                foreach (Form v_form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    v_shown = true;
+                    v_form.Close();
+                }
+            };
+            Application.Idle += v_close;
+            try
+            {
+                _action();
+            }
+            finally
+            {
+                Application.Idle -= v_close;
+            }
+            return v_shown;
         }
     }
 }
