@@ -587,8 +587,7 @@ namespace CommonClasses
                 catch (Exception)
                 {
                     TextLocalization _l = new TextLocalization("CommonClasses.CommonClassesRes", null);
-                    String mex = _l.getText("DatabaseConversionError");
-                    mex += " " + m_actual_db_format;
+                    String mex = String.Format(_l.getText("DatabaseConversionError"), getDBConfigProperty("Version"), m_actual_db_format);
                     MessageBox.Show(mex);
                     close();
                     return;

@@ -299,7 +299,7 @@ namespace CommonClasses
 			}
 
 
-			section0 = section0.Replace("@PARAM_REPORT_TITLE", getLocalizedText("Report_TransFromTime") + _start.ToShortDateString() + " - " + _end.ToShortDateString());
+			section0 = section0.Replace("@PARAM_REPORT_TITLE", String.Format(getLocalizedText("Report_TransFromTime"), _start.ToShortDateString(), _end.ToShortDateString()));
 			section0 = section0.Replace("@PARAM_REPORT_COST", convertMoneyToString(cost, 2));
 
 			section0 += section3_str.ToString();
@@ -405,7 +405,7 @@ namespace CommonClasses
 				section3_str.Append(str);
 			}
 
-			section0 = section0.Replace("@PARAM_REPORT_TITLE", getLocalizedText("Report_ProdFromTime") + _start.ToShortDateString() + " - " + _end.ToShortDateString());
+			section0 = section0.Replace("@PARAM_REPORT_TITLE", String.Format(getLocalizedText("Report_ProdFromTime"), _start.ToShortDateString(), _end.ToShortDateString()));
 			section0 = section0.Replace("@PARAM_REPORT_COST", convertMoneyToString(cost, 2));
 
 			section0 += section3_str.ToString();

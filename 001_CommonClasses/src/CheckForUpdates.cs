@@ -75,13 +75,13 @@ namespace CommonClasses
 
             public static bool operator <(CVersion _version, CVersion _version2)
             {
-                bool ret = true;
+                bool ret = false;
 
                 for (int i = 0; i < _version.m_values.Length; ++i)
                 {
-                    if (_version.m_values[i] >= _version2.m_values[i])
+                    if (_version.m_values[i] != _version2.m_values[i])
                     {
-                        ret = false;
+                        ret = _version.m_values[i] < _version2.m_values[i];
                         break;
                     }
                 }
@@ -90,17 +90,17 @@ namespace CommonClasses
             }
 
             /// <summary>
-            /// Same per-part rule as &lt;: every part must be strictly greater.
+            /// Same rule as &lt;: the first part that differs decides.
             /// </summary>
             public static bool operator >(CVersion _version, CVersion _version2)
             {
-                bool ret = true;
+                bool ret = false;
 
                 for (int i = 0; i < _version.m_values.Length; ++i)
                 {
-                    if (_version.m_values[i] <= _version2.m_values[i])
+                    if (_version.m_values[i] != _version2.m_values[i])
                     {
-                        ret = false;
+                        ret = _version.m_values[i] > _version2.m_values[i];
                         break;
                     }
                 }

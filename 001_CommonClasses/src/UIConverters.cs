@@ -23,7 +23,7 @@ namespace CommonClasses
             {
                 moneyMap.Clear();
 
-                foreach (CultureInfo currentCulture in CultureInfo.GetCultures(CultureTypes.InstalledWin32Cultures))
+                foreach (CultureInfo currentCulture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
                 {
                     if (currentCulture.ThreeLetterISOLanguageName != "IVL")
                     {

@@ -25,6 +25,23 @@ namespace ExpensesManager.Tests
         }
 
         [Fact]
+        public void refusesADatabaseItCannotConvert()
+        {
+            string v_path = TestDatabase.create();
+            CDatabaseManipulator v_db = new CDatabaseManipulator(v_path, null);
+            v_db.Connect(true);
+            v_db.setDBConfigProperty("Version", "0.7.0.0", null);
+            v_db.close();
+            v_db.setConnectionSource(v_path);
+            string v_message = TestDatabase.closingMessageBoxes(v_db.Connect);
+            Assert.Contains("Could not convert the database successfully from 0.7.0.0 to 1.0.0.3", v_message);
+            Assert.False(v_db.isConnected());
+            v_db.setConnectionSource(v_path + ".missing");
+            Assert.Contains("Unable to connect to database.", TestDatabase.closingMessageBoxes(v_db.Connect));
+            Assert.False(v_db.isConnected());
+        }
+
+        [Fact]
         public void editsCategories()
         {
             CDatabaseManipulator v_db = TestDatabase.connect();

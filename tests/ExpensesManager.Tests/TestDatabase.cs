@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonClasses;
 using Mono.Data.Sqlite;
@@ -30,15 +31,28 @@ namespace ExpensesManager.Tests
             return v_db;
         }
 
-        // Runs _action, closing each modal window it opens (a MessageBox of Connect); tells whether one opened.
-        public static bool closingMessageBoxes(Action _action)
+        // The report templates of the program. CGenerateReportHtml reads them beside the running
+        // executable when it is created, which under dotnet test is the test host: they are put there too.
+        public static string templates()
         {
-            bool v_shown = false;
+            string v_templates = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
+            string v_beside_host = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Templates");
+            Directory.CreateDirectory(v_beside_host);
+            foreach (string v_file in Directory.GetFiles(v_templates))
+                File.Copy(v_file, Path.Combine(v_beside_host, Path.GetFileName(v_file)), true);
+            return v_templates;
+        }
+
+        // Runs _action, closing each modal window it opens (a MessageBox of Connect); gives their texts, or
+        // null when none opened.
+        public static string closingMessageBoxes(Action _action)
+        {
+            string v_texts = null;
             EventHandler v_close = (s, e) =>
             {
                 foreach (Form v_form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    v_shown = true;
+                    v_texts += string.Join("\n", v_form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(v_form)));
                     v_form.Close();
                 }
             };
@@ -51,7 +65,7 @@ namespace ExpensesManager.Tests
             {
                 Application.Idle -= v_close;
             }
-            return v_shown;
+            return v_texts;
         }
     }
 }
