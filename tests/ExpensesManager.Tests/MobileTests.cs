@@ -29,6 +29,15 @@ namespace ExpensesManager.Tests
             return v_item;
         }
 
+        // The server starts listening on its own thread, so the first tries may be refused.
+        public static bool connect(TCPFileTransfer.FileClientServer _client, int _port)
+        {
+            for (int i = 0; i < 100; i++, Thread.Sleep(50))
+                if (_client.connect("127.0.0.1", _port))
+                    return true;
+            return false;
+        }
+
         [Fact]
         public void exchangesFilesBothWaysOverTcp()
         {
@@ -42,7 +51,7 @@ namespace ExpensesManager.Tests
             Assert.True(v_server.listen(v_port));
             TCPFileTransfer.FileClientServer v_client = new TCPFileTransfer.FileClientServer();
             v_client.EventFileReceived = ms => v_client_got.Add(Encoding.UTF8.GetString(ms.ToArray()));
-            Assert.True(v_client.connect("127.0.0.1", v_port));
+            Assert.True(connect(v_client, v_port));
             Assert.Equal("connected 1", waitFor(v_events));
 
             while (v_client.sendFile(Encoding.UTF8.GetBytes("from phone")) == 0)
