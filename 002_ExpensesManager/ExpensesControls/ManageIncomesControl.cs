@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CommonClasses;
+
+namespace ExpensesControls
+{
+	/// <summary>
+	/// The incomes of the shared date range, added, edited and removed through the income dialog.
+	/// </summary>
+	public partial class ManageIncomesControl : UserControl
+	{
+		private CDatabaseManipulator m_db;
+		private readonly ListViewColumnSorter m_sorter;
+
+		public ManageIncomesControl()
+		{
+			InitializeComponent();
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Date", 100, i => i.m_date);
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Value", 100, i => i.m_value);
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Account", 110, i => CViewHelpers.accountName(m_db, i.m_account_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Person", 110, i => CViewHelpers.personName(m_db, i.m_person_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Description", 160, i => i.m_description);
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Transparent", 80, i => i.m_transparent);
+			m_sorter = new ListViewColumnSorter { View = m_list };
+			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, refreshList);
+		}
+
+		public AppConfiguration Configuration { get; set; }
+
+		public CAppCommonGUIElements GUICfg { get; set; }
+
+		public CDatabaseManipulator DBObject
+		{
+			get { return m_db; }
+			set
+			{
+				m_db = value;
+				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
+				m_db.EventListIncomesChanged += v_refresh;
+				m_db.EventListBankAccountsChanged += v_refresh;
+				m_db.EventListPersonsChanged += v_refresh;
+				refreshList();
+			}
+		}
+
+		public void refreshList()
+		{
+			m_list.BeginUpdate();
+			m_list.Items.Clear();
+			if (m_db != null && m_db.isConnected() && GUICfg != null)
+			{
+				DateTime v_start = CViewHelpers.rangeStart(GUICfg), v_end = CViewHelpers.rangeEnd(GUICfg);
+				foreach (CDatabaseManipulator.CIncome v_income in m_db.getIncomes().Where(i => i.m_date.Date >= v_start && i.m_date.Date <= v_end))
+				{
+					CViewHelpers.addItem(m_list, v_income, v_income.m_date.ToShortDateString(), CViewHelpers.money(Configuration, v_income.m_value),
+						CViewHelpers.accountName(m_db, v_income.m_account_id), CViewHelpers.personName(m_db, v_income.m_person_id), v_income.m_description, v_income.m_transparent ? "yes" : "");
+				}
+				if (m_sorter.SortColumn >= 0)
+					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
+			}
+			m_list.EndUpdate();
+		}
+
+		private void OnAddClick(object sender, EventArgs e)
+		{
+			using (IncomeDialog v_dialog = new IncomeDialog(m_db, new CDatabaseManipulator.CIncome()))
+			{
+				if (v_dialog.ShowDialog(this) == DialogResult.OK)
+					m_db.addIncome(v_dialog.Income);
+			}
+		}
+
+		private void OnEditClick(object sender, EventArgs e)
+		{
+			CDatabaseManipulator.CIncome v_selected = CViewHelpers.selectedTags<CDatabaseManipulator.CIncome>(m_list).FirstOrDefault();
+			if (v_selected == null)
+				return;
+			using (IncomeDialog v_dialog = new IncomeDialog(m_db, v_selected))
+			{
+				if (v_dialog.ShowDialog(this) == DialogResult.OK)
+					m_db.updateIncome(v_dialog.Income);
+			}
+		}
+
+		private void OnRemoveClick(object sender, EventArgs e)
+		{
+			List<CDatabaseManipulator.CIncome> v_selected = CViewHelpers.selectedTags<CDatabaseManipulator.CIncome>(m_list);
+			if (v_selected.Count > 0 && CViewHelpers.ask(this, "Remove " + v_selected.Count + " selected income(s)?"))
+				v_selected.ForEach(i => m_db.removeIncome(i.m_income_id));
+		}
+
+		private void OnAccountsClick(object sender, EventArgs e)
+		{
+			using (AccountsPersonsDialog v_dialog = new AccountsPersonsDialog(m_db))
+				v_dialog.ShowDialog(this);
+		}
+	}
+}

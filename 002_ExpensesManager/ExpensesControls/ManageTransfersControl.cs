@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CommonClasses;
+
+namespace ExpensesControls
+{
+	/// <summary>
+	/// The transfers between accounts of the shared date range, added, edited and removed through the
+	/// transfer dialog.
+	/// </summary>
+	public partial class ManageTransfersControl : UserControl
+	{
+		private CDatabaseManipulator m_db;
+		private readonly ListViewColumnSorter m_sorter;
+
+		public ManageTransfersControl()
+		{
+			InitializeComponent();
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Date", 100, t => t.Date);
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "From", 130, t => CViewHelpers.accountName(m_db, t.AccountFrom));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "To", 130, t => CViewHelpers.accountName(m_db, t.AccountTo));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Money", 100, t => t.Money);
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Description", 200, t => t.Description);
+			m_sorter = new ListViewColumnSorter { View = m_list };
+			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, refreshList);
+		}
+
+		public AppConfiguration Configuration { get; set; }
+
+		public CAppCommonGUIElements GUICfg { get; set; }
+
+		public CDatabaseManipulator DBObject
+		{
+			get { return m_db; }
+			set
+			{
+				m_db = value;
+				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
+				m_db.EventListTransfersChanged += v_refresh;
+				m_db.EventListBankAccountsChanged += v_refresh;
+				refreshList();
+			}
+		}
+
+		public void refreshList()
+		{
+			m_list.BeginUpdate();
+			m_list.Items.Clear();
+			if (m_db != null && m_db.isConnected() && GUICfg != null)
+			{
+				DateTime v_start = CViewHelpers.rangeStart(GUICfg), v_end = CViewHelpers.rangeEnd(GUICfg);
+				foreach (CDatabaseManipulator.CTransfer v_transfer in m_db.getTransfers().Where(t => t.Date.Date >= v_start && t.Date.Date <= v_end))
+				{
+					CViewHelpers.addItem(m_list, v_transfer, v_transfer.Date.ToShortDateString(), CViewHelpers.accountName(m_db, v_transfer.AccountFrom),
+						CViewHelpers.accountName(m_db, v_transfer.AccountTo), CViewHelpers.money(Configuration, v_transfer.Money), v_transfer.Description);
+				}
+				if (m_sorter.SortColumn >= 0)
+					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
+			}
+			m_list.EndUpdate();
+		}
+
+		private void OnAddClick(object sender, EventArgs e)
+		{
+			using (TransferDialog v_dialog = new TransferDialog(m_db, new CDatabaseManipulator.CTransfer { Description = "" }))
+			{
+				if (v_dialog.ShowDialog(this) == DialogResult.OK)
+					m_db.addTransfer(v_dialog.Transfer);
+			}
+		}
+
+		private void OnEditClick(object sender, EventArgs e)
+		{
+			CDatabaseManipulator.CTransfer v_selected = CViewHelpers.selectedTags<CDatabaseManipulator.CTransfer>(m_list).FirstOrDefault();
+			if (v_selected == null)
+				return;
+			using (TransferDialog v_dialog = new TransferDialog(m_db, v_selected))
+			{
+				if (v_dialog.ShowDialog(this) == DialogResult.OK)
+					m_db.updateTransfer(v_dialog.Transfer);
+			}
+		}
+
+		private void OnRemoveClick(object sender, EventArgs e)
+		{
+			List<CDatabaseManipulator.CTransfer> v_selected = CViewHelpers.selectedTags<CDatabaseManipulator.CTransfer>(m_list);
+			if (v_selected.Count > 0 && CViewHelpers.ask(this, "Remove " + v_selected.Count + " selected transfer(s)?"))
+				v_selected.ForEach(i => m_db.removeTransfer(i.TransferId));
+		}
+
+		private void OnAccountsClick(object sender, EventArgs e)
+		{
+			using (AccountsPersonsDialog v_dialog = new AccountsPersonsDialog(m_db))
+				v_dialog.ShowDialog(this);
+		}
+	}
+}
