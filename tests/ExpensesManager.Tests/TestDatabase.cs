@@ -43,6 +43,19 @@ namespace ExpensesManager.Tests
             return v_templates;
         }
 
+        // The default database of the program (Resources/db.mdb beside the running executable, here
+        // the test host), made from db.sql as the build makes it; gives the configuration folder of a
+        // fresh AppConfiguration.
+        public static string defaultDatabaseAndConfiguration()
+        {
+            string v_resources = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Resources");
+            Directory.CreateDirectory(v_resources);
+            File.Copy(create(), Path.Combine(v_resources, "db.mdb"), true);
+            string v_home = Path.Combine(Path.GetTempPath(), "em_cfg_" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", v_home);
+            return v_home;
+        }
+
         // Runs _action, closing each modal window it opens (a MessageBox of Connect); gives their texts, or
         // null when none opened.
         public static string closingMessageBoxes(Action _action)

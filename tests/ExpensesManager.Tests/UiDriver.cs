@@ -3,6 +3,9 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+// The tests share windows, the test host's folder and environment variables: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ExpensesManager.Tests
 {
     // Drives windows under Xvfb: shows a view in a plain form, and fills and closes modal dialogs
