@@ -14,6 +14,7 @@ namespace ExpensesControls
 		public CReportControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			m_scheme.SelectedIndex = 0;
 			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, () => { });
 		}

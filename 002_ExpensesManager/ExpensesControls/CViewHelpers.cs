@@ -75,7 +75,8 @@ namespace ExpensesControls
 		}
 
 		/// <summary>
-		/// Date pickers of the shared range: they show it, and a change goes into it and calls _changed.
+		/// Date pickers of the shared range: they show it when shown, and a change goes into it and
+		/// calls _changed.
 		/// </summary>
 		public static void bindRange(DateTimePicker _start, DateTimePicker _end, Func<CAppCommonGUIElements> _gui, Action _changed)
 		{
@@ -93,7 +94,6 @@ namespace ExpensesControls
 					_start.Checked = _gui().m_time_range.m_enable_start_time;
 					_end.Checked = _gui().m_time_range.m_enable_end_time;
 					_gui().m_time_range.copyToControls(_start, _end);
-					_changed();
 				}
 			};
 		}
@@ -120,16 +120,40 @@ namespace ExpensesControls
 
 		/// <summary>
 		/// A database event handler that runs _action on the UI thread of _control, since the example
-		/// data generator raises events from its worker thread.
+		/// data generator raises events from its worker thread, and only while _control is shown; it
+		/// runs again when _control is shown.
 		/// </summary>
 		public static CDatabaseManipulator.DGVoidFunct onUiThread(Control _control, Action _action)
 		{
+			Action v_shown = () =>
+			{
+				if (_control.Visible)
+					_action();
+			};
+			_control.VisibleChanged += (s, e) => v_shown();
 			return () =>
 			{
 				if (_control.InvokeRequired)
-					_control.BeginInvoke(_action);
+					_control.BeginInvoke(v_shown);
 				else
-					_action();
+					v_shown();
+			};
+		}
+
+		/// <summary>
+		/// Mono's TableLayoutPanel gives each control of a cell a cell of its own, hidden ones too: a
+		/// view that shares its cell with others puts itself first while it is the visible one.
+		/// </summary>
+		public static void firstInTableCell(Control _view)
+		{
+			_view.ParentChanged += (s, e) =>
+			{
+				if (_view.Parent is TableLayoutPanel)
+					_view.Parent.Layout += (sender, args) =>
+					{
+						if (_view.Visible && _view.Parent != null && _view.Parent.Controls.GetChildIndex(_view) != 0)
+							_view.Parent.Controls.SetChildIndex(_view, 0);
+					};
 			};
 		}
 

@@ -22,6 +22,7 @@ namespace ExpensesControls
 		{
 			m_cfg = _cfg;
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			m_profiles.Columns.Add("Profile", 120);
 			m_profiles.Columns.Add("Database", 300);
 			m_profiles.Columns.Add("Current", 60);

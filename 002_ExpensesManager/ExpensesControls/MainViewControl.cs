@@ -25,6 +25,7 @@ namespace ExpensesControls
 		public MainViewControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 		}
 
 		public AppConfiguration Configuration { get; set; }
@@ -46,7 +47,7 @@ namespace ExpensesControls
 				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshInformation);
 				m_db.EventListTransactionsChanged += v_refresh;
 				m_db.EventListIncomesChanged += v_refresh;
-				refreshInformation();
+				v_refresh();
 			}
 		}
 

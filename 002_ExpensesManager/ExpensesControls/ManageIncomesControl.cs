@@ -17,6 +17,7 @@ namespace ExpensesControls
 		public ManageIncomesControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Date", 100, i => i.m_date);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Value", 100, i => i.m_value);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Account", 110, i => CViewHelpers.accountName(m_db, i.m_account_id));
@@ -41,7 +42,7 @@ namespace ExpensesControls
 				m_db.EventListIncomesChanged += v_refresh;
 				m_db.EventListBankAccountsChanged += v_refresh;
 				m_db.EventListPersonsChanged += v_refresh;
-				refreshList();
+				v_refresh();
 			}
 		}
 

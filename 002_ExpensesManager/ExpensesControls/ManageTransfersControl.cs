@@ -18,6 +18,7 @@ namespace ExpensesControls
 		public ManageTransfersControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Date", 100, t => t.Date);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "From", 130, t => CViewHelpers.accountName(m_db, t.AccountFrom));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "To", 130, t => CViewHelpers.accountName(m_db, t.AccountTo));
@@ -40,7 +41,7 @@ namespace ExpensesControls
 				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
 				m_db.EventListTransfersChanged += v_refresh;
 				m_db.EventListBankAccountsChanged += v_refresh;
-				refreshList();
+				v_refresh();
 			}
 		}
 

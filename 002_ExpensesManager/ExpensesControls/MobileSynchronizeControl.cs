@@ -25,6 +25,7 @@ namespace ExpensesControls
 		public MobileSynchronizeControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 		}
 
 		public bool IsListening

@@ -18,6 +18,7 @@ namespace ExpensesControls
 		public ScheduledListControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			m_scheduled.Columns.Add("Description", 220);
 			m_scheduled.Columns.Add("Period", 260);
 			m_scheduled.Columns.Add("Reminder", 100);
@@ -33,8 +34,9 @@ namespace ExpensesControls
 			set
 			{
 				m_db = value;
-				m_db.EventListTransactionsChanged += CViewHelpers.onUiThread(this, refreshLists);
-				refreshLists();
+				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshLists);
+				m_db.EventListTransactionsChanged += v_refresh;
+				v_refresh();
 			}
 		}
 

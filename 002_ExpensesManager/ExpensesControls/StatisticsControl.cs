@@ -19,6 +19,7 @@ namespace ExpensesControls
 		public StatisticsControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 		}
 
 		public AppConfiguration Configuration { get; set; }
@@ -37,7 +38,7 @@ namespace ExpensesControls
 				m_db.EventListTransfersChanged += v_refresh;
 				m_db.EventListBankAccountsChanged += v_refresh;
 				m_db.EventListPersonsChanged += v_refresh;
-				refreshStatistics();
+				v_refresh();
 			}
 		}
 

@@ -18,6 +18,7 @@ namespace ExpensesControls
 		public TransactionsListControl()
 		{
 			InitializeComponent();
+			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Date", 100, t => t.m_time);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Comment", 220, t => t.m_comment);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Account", 120, t => CViewHelpers.accountName(m_db, t.m_bank_account_id));
@@ -41,7 +42,7 @@ namespace ExpensesControls
 				m_db.EventListTransactionsChanged += v_refresh;
 				m_db.EventListBankAccountsChanged += v_refresh;
 				m_db.EventListPersonsChanged += v_refresh;
-				refreshList();
+				v_refresh();
 			}
 		}
 

@@ -223,9 +223,10 @@ namespace ExpensesManager
             // Polled on every timer tick, because the connection state can change while the window
             // is open.
             bool v_db_connected = (m_db != null && m_db.isConnected());
-            // The transfers, scheduler, configuration and overview links are left enabled even
-            // while disconnected.
+            // The configuration and overview links are left enabled even while disconnected.
             m_button_exchange.Enabled = v_db_connected;
+            c_button_transfers.Enabled = v_db_connected;
+            c_scheduler_item.Enabled = v_db_connected;
             m_button_reports.Enabled = v_db_connected;
             c_button_income.Enabled = v_db_connected;
             m_statistics_button.Enabled = v_db_connected;

@@ -37,10 +37,13 @@ namespace ExpensesControls.Controls.MainControls
 		private bool m_visible_toolbar = true;
 		private bool m_visible_tree = true;
 		private uint m_active_product;
+		private readonly CDatabaseManipulator.DGVoidFunct m_on_products_changed;
 
 		public ProductsControl()
 		{
 			InitializeComponent();
+			m_on_products_changed = CViewHelpers.onUiThread(this, refreshTree);
+			CViewHelpers.firstInTableCell(this);
 			_layoutControls();
 		}
 
@@ -50,11 +53,11 @@ namespace ExpensesControls.Controls.MainControls
 			set
 			{
 				if (m_db != null)
-					m_db.EventListOfArticlesHasChanged -= _onProductsChanged;
+					m_db.EventListOfArticlesHasChanged -= m_on_products_changed;
 				m_db = value;
 				if (m_db != null)
-					m_db.EventListOfArticlesHasChanged += _onProductsChanged;
-				refreshTree();
+					m_db.EventListOfArticlesHasChanged += m_on_products_changed;
+				m_on_products_changed();
 			}
 		}
 
@@ -222,11 +225,6 @@ namespace ExpensesControls.Controls.MainControls
 					return v_found;
 			}
 			return null;
-		}
-
-		private void _onProductsChanged()
-		{
-			CViewHelpers.onUiThread(this, refreshTree)();
 		}
 
 		private void _updateButtons()
