@@ -95,12 +95,12 @@ namespace ExpensesControls
 			// m_category_label
 			// 
 			this.m_category_label.Location = new System.Drawing.Point(8, 66);
-			this.m_category_label.Size = new System.Drawing.Size(400, 20);
+			this.m_category_label.Size = new System.Drawing.Size(310, 20);
 			this.m_category_label.Name = "m_category_label";
 			// 
 			// m_up
 			// 
-			this.m_up.Location = new System.Drawing.Point(414, 62);
+			this.m_up.Location = new System.Drawing.Point(328, 62);
 			this.m_up.Size = new System.Drawing.Size(60, 24);
 			this.m_up.Text = "Up";
 			this.m_up.Name = "m_up";

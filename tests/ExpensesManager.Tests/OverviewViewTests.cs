@@ -174,8 +174,13 @@ namespace ExpensesManager.Tests
                 Assert.Equal("1.2.0.1", UiDriver.find<Label>(v_new, "m_current").Text);
                 Assert.Equal("1.3.0.0", UiDriver.find<Label>(v_new, "m_latest").Text);
             }
+            using (Form v_owner = new Form())
             using (DialogAbout v_about = new DialogAbout())
-                Assert.Equal("Version " + (System.Reflection.Assembly.GetEntryAssembly() ?? typeof(DialogAbout).Assembly).GetName().Version, UiDriver.find<Label>(v_about, "m_version").Text);
+            {
+                v_owner.Show();
+                v_about.Show(v_owner);
+                Assert.Equal("Version " + typeof(Form).Assembly.GetName().Version, UiDriver.find<Label>(v_about, "m_version").Text);
+            }
         }
     }
 }
