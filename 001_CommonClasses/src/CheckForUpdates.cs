@@ -261,6 +261,9 @@ namespace CommonClasses
                     wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(d.proc);
                     wc.DownloadStringAsync(new Uri(url));
                     waitForEndWebClientRequest(wc);
+                    // The completed handler can run after IsBusy has turned false.
+                    while (!d.m_done)
+                        Thread.Sleep(1);
                     result = d.m_str;
                     // A new delegate over the same target and method is equal to the one added, so
                     // this removal detaches the handler.
@@ -305,12 +308,14 @@ namespace CommonClasses
         private class D
         {
             public String m_str;
+            public volatile bool m_done;
             public void proc(Object _o, DownloadStringCompletedEventArgs _arg)
             {
                 if (_arg.Cancelled == false && _arg.Error == null)
                 {
                     m_str = _arg.Result;
                 }
+                m_done = true;
             }
         }
 

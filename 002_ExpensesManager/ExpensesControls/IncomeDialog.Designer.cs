@@ -39,6 +39,7 @@ namespace ExpensesControls
 			// 
 			// m_date
 			// 
+			this.m_date.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.m_date.Location = new System.Drawing.Point(110, 12);
 			this.m_date.Size = new System.Drawing.Size(200, 20);
 			this.m_date.Name = "m_date";

@@ -62,6 +62,7 @@ namespace ExpensesControls
 			// 
 			// m_date
 			// 
+			this.m_date.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.m_date.Location = new System.Drawing.Point(100, 10);
 			this.m_date.Size = new System.Drawing.Size(160, 20);
 			this.m_date.Name = "m_date";
@@ -226,6 +227,7 @@ namespace ExpensesControls
 			// 
 			// m_period_start
 			// 
+			this.m_period_start.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.m_period_start.Location = new System.Drawing.Point(64, 20);
 			this.m_period_start.Size = new System.Drawing.Size(130, 20);
 			this.m_period_start.Name = "m_period_start";
@@ -269,6 +271,7 @@ namespace ExpensesControls
 			// 
 			// m_period_end
 			// 
+			this.m_period_end.Format = System.Windows.Forms.DateTimePickerFormat.Short;
 			this.m_period_end.Location = new System.Drawing.Point(64, 47);
 			this.m_period_end.Size = new System.Drawing.Size(130, 20);
 			this.m_period_end.Name = "m_period_end";

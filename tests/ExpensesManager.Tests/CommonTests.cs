@@ -56,9 +56,12 @@ namespace ExpensesManager.Tests
             new Thread(() => UpdateServer.Program.Main(new[] { "1.3.0.0", v_port.ToString() })) { IsBackground = true }.Start();
             Thread.Sleep(500);
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + v_port);
+            // The environment is read once a process: another test may have read it already.
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + v_port);
             CheckForUpdates v_check = new CheckForUpdates();
             Assert.True(v_check.checkLatestVersion());
             Assert.Equal("1.3.0.0", v_check.ActualVersion.ToString());
+            Assert.True(new CheckForUpdates().checkLatestVersion());
             Assert.True(v_check.ActualVersion.isValid());
         }
 

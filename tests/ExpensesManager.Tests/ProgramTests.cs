@@ -89,6 +89,9 @@ namespace ExpensesManager.Tests
         public void programWithoutADatabaseDisablesTheDataLinks()
         {
             TestDatabase.defaultDatabaseAndConfiguration();
+            AppConfiguration v_cfg = new AppConfiguration();
+            v_cfg.setCheckForUpdates(false);
+            v_cfg.save();
             runProgram(f =>
             {
                 foreach (string v_link in s_views.Keys)

@@ -39,7 +39,11 @@ namespace ExpensesManager.Tests
             string v_beside_host = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Templates");
             Directory.CreateDirectory(v_beside_host);
             foreach (string v_file in Directory.GetFiles(v_templates))
-                File.Copy(v_file, Path.Combine(v_beside_host, Path.GetFileName(v_file)), true);
+            {
+                string v_copy = Path.Combine(v_beside_host, Path.GetFileName(v_file));
+                if (!File.Exists(v_copy) || !File.ReadAllBytes(v_copy).SequenceEqual(File.ReadAllBytes(v_file)))
+                    File.Copy(v_file, v_copy, true);
+            }
             return v_templates;
         }
 
