@@ -9,59 +9,27 @@ namespace ExpensesControls
 	/// <summary>
 	/// The incomes of the shared date range, added, edited and removed through the income dialog.
 	/// </summary>
-	public partial class ManageIncomesControl : UserControl
+	public partial class ManageIncomesControl : CRangeListControl
 	{
-		private CDatabaseManipulator m_db;
-		private readonly ListViewColumnSorter m_sorter;
-
 		public ManageIncomesControl()
 		{
 			InitializeComponent();
-			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Date", 100, i => i.m_date);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Value", 100, i => i.m_value);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Account", 110, i => CViewHelpers.accountName(m_db, i.m_account_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Person", 110, i => CViewHelpers.personName(m_db, i.m_person_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Description", 160, i => i.m_description);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Transparent", 80, i => i.m_transparent);
-			m_sorter = new ListViewColumnSorter { View = m_list };
-			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, refreshList);
+			initRangeList(m_list, m_start, m_end);
 		}
 
-		public AppConfiguration Configuration { get; set; }
-
-		public CAppCommonGUIElements GUICfg { get; set; }
-
-		public CDatabaseManipulator DBObject
+		protected override void fillList(DateTime _start, DateTime _end)
 		{
-			get { return m_db; }
-			set
+			foreach (CDatabaseManipulator.CIncome v_income in m_db.getIncomes().Where(i => i.m_date.Date >= _start && i.m_date.Date <= _end))
 			{
-				m_db = value;
-				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
-				m_db.EventListIncomesChanged += v_refresh;
-				m_db.EventListBankAccountsChanged += v_refresh;
-				m_db.EventListPersonsChanged += v_refresh;
-				v_refresh();
+				CViewHelpers.addItem(m_list, v_income, v_income.m_date.ToShortDateString(), CViewHelpers.money(Configuration, v_income.m_value),
+					CViewHelpers.accountName(m_db, v_income.m_account_id), CViewHelpers.personName(m_db, v_income.m_person_id), v_income.m_description, v_income.m_transparent ? "yes" : "");
 			}
-		}
-
-		public void refreshList()
-		{
-			m_list.BeginUpdate();
-			m_list.Items.Clear();
-			if (m_db != null && m_db.isConnected() && GUICfg != null)
-			{
-				DateTime v_start = CViewHelpers.rangeStart(GUICfg), v_end = CViewHelpers.rangeEnd(GUICfg);
-				foreach (CDatabaseManipulator.CIncome v_income in m_db.getIncomes().Where(i => i.m_date.Date >= v_start && i.m_date.Date <= v_end))
-				{
-					CViewHelpers.addItem(m_list, v_income, v_income.m_date.ToShortDateString(), CViewHelpers.money(Configuration, v_income.m_value),
-						CViewHelpers.accountName(m_db, v_income.m_account_id), CViewHelpers.personName(m_db, v_income.m_person_id), v_income.m_description, v_income.m_transparent ? "yes" : "");
-				}
-				if (m_sorter.SortColumn >= 0)
-					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
-			}
-			m_list.EndUpdate();
 		}
 
 		private void OnAddClick(object sender, EventArgs e)

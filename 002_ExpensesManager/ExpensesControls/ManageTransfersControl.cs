@@ -10,57 +10,26 @@ namespace ExpensesControls
 	/// The transfers between accounts of the shared date range, added, edited and removed through the
 	/// transfer dialog.
 	/// </summary>
-	public partial class ManageTransfersControl : UserControl
+	public partial class ManageTransfersControl : CRangeListControl
 	{
-		private CDatabaseManipulator m_db;
-		private readonly ListViewColumnSorter m_sorter;
-
 		public ManageTransfersControl()
 		{
 			InitializeComponent();
-			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Date", 100, t => t.Date);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "From", 130, t => CViewHelpers.accountName(m_db, t.AccountFrom));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "To", 130, t => CViewHelpers.accountName(m_db, t.AccountTo));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Money", 100, t => t.Money);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Description", 200, t => t.Description);
-			m_sorter = new ListViewColumnSorter { View = m_list };
-			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, refreshList);
+			initRangeList(m_list, m_start, m_end);
 		}
 
-		public AppConfiguration Configuration { get; set; }
-
-		public CAppCommonGUIElements GUICfg { get; set; }
-
-		public CDatabaseManipulator DBObject
+		protected override void fillList(DateTime _start, DateTime _end)
 		{
-			get { return m_db; }
-			set
+			foreach (CDatabaseManipulator.CTransfer v_transfer in m_db.getTransfers().Where(t => t.Date.Date >= _start && t.Date.Date <= _end))
 			{
-				m_db = value;
-				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
-				m_db.EventListTransfersChanged += v_refresh;
-				m_db.EventListBankAccountsChanged += v_refresh;
-				v_refresh();
+				CViewHelpers.addItem(m_list, v_transfer, v_transfer.Date.ToShortDateString(), CViewHelpers.accountName(m_db, v_transfer.AccountFrom),
+					CViewHelpers.accountName(m_db, v_transfer.AccountTo), CViewHelpers.money(Configuration, v_transfer.Money), v_transfer.Description);
 			}
-		}
-
-		public void refreshList()
-		{
-			m_list.BeginUpdate();
-			m_list.Items.Clear();
-			if (m_db != null && m_db.isConnected() && GUICfg != null)
-			{
-				DateTime v_start = CViewHelpers.rangeStart(GUICfg), v_end = CViewHelpers.rangeEnd(GUICfg);
-				foreach (CDatabaseManipulator.CTransfer v_transfer in m_db.getTransfers().Where(t => t.Date.Date >= v_start && t.Date.Date <= v_end))
-				{
-					CViewHelpers.addItem(m_list, v_transfer, v_transfer.Date.ToShortDateString(), CViewHelpers.accountName(m_db, v_transfer.AccountFrom),
-						CViewHelpers.accountName(m_db, v_transfer.AccountTo), CViewHelpers.money(Configuration, v_transfer.Money), v_transfer.Description);
-				}
-				if (m_sorter.SortColumn >= 0)
-					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
-			}
-			m_list.EndUpdate();
 		}
 
 		private void OnAddClick(object sender, EventArgs e)

@@ -10,57 +10,26 @@ namespace ExpensesControls
 	/// The transactions of the shared date range; adds, edits and removes them through the
 	/// transaction editor, also for the scheduler (ITransactionManipulator).
 	/// </summary>
-	public partial class TransactionsListControl : UserControl, ITransactionManipulator
+	public partial class TransactionsListControl : CRangeListControl, ITransactionManipulator
 	{
-		private CDatabaseManipulator m_db;
-		private readonly ListViewColumnSorter m_sorter;
-
 		public TransactionsListControl()
 		{
 			InitializeComponent();
-			CViewHelpers.firstInTableCell(this);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Date", 100, t => t.m_time);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Comment", 220, t => t.m_comment);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Account", 120, t => CViewHelpers.accountName(m_db, t.m_bank_account_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Person", 120, t => CViewHelpers.personName(m_db, t.m_person_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Sum", 100, t => t.m_sum);
-			m_sorter = new ListViewColumnSorter { View = m_list };
-			CViewHelpers.bindRange(m_start, m_end, () => GUICfg, refreshList);
+			initRangeList(m_list, m_start, m_end);
 		}
 
-		public AppConfiguration Configuration { get; set; }
-
-		public CAppCommonGUIElements GUICfg { get; set; }
-
-		public CDatabaseManipulator DBObject
+		protected override void fillList(DateTime _start, DateTime _end)
 		{
-			get { return m_db; }
-			set
+			foreach (CDatabaseManipulator.CTransaction v_tr in m_db.getTransactionsFromTime(_start, _end))
 			{
-				m_db = value;
-				CDatabaseManipulator.DGVoidFunct v_refresh = CViewHelpers.onUiThread(this, refreshList);
-				m_db.EventListTransactionsChanged += v_refresh;
-				m_db.EventListBankAccountsChanged += v_refresh;
-				m_db.EventListPersonsChanged += v_refresh;
-				v_refresh();
+				CViewHelpers.addItem(m_list, v_tr, v_tr.m_time.ToShortDateString(), v_tr.m_comment, CViewHelpers.accountName(m_db, v_tr.m_bank_account_id),
+					CViewHelpers.personName(m_db, v_tr.m_person_id), CViewHelpers.money(Configuration, v_tr.m_sum));
 			}
-		}
-
-		public void refreshList()
-		{
-			m_list.BeginUpdate();
-			m_list.Items.Clear();
-			if (m_db != null && m_db.isConnected() && GUICfg != null)
-			{
-				foreach (CDatabaseManipulator.CTransaction v_tr in m_db.getTransactionsFromTime(CViewHelpers.rangeStart(GUICfg), CViewHelpers.rangeEnd(GUICfg)))
-				{
-					CViewHelpers.addItem(m_list, v_tr, v_tr.m_time.ToShortDateString(), v_tr.m_comment, CViewHelpers.accountName(m_db, v_tr.m_bank_account_id),
-						CViewHelpers.personName(m_db, v_tr.m_person_id), CViewHelpers.money(Configuration, v_tr.m_sum));
-				}
-				if (m_sorter.SortColumn >= 0)
-					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
-			}
-			m_list.EndUpdate();
 		}
 
 		public uint addTransaction(bool scheduled, out string period, out Reminder reminder)
