@@ -86,7 +86,7 @@ namespace ExpensesManager.Tests
             v_list.Items[0].Selected = true;
             UiDriver.withDialogs(() => UiDriver.click(v_view, "m_remove"), UiDriver.yes);
             Assert.Empty(v_db.getIncomes());
-            Assert.Equal(0, v_list.Items.Count);
+            Assert.Empty(v_list.Items);
         }
 
         [Fact]

@@ -101,9 +101,9 @@ namespace ExpensesManager.Tests
             AppConfiguration v_cfg = new AppConfiguration { DefaultCurrencyIso = "EUR" };
             TransactionsListControl v_view = transactionsView(v_db, v_cfg);
             ListView v_list = UiDriver.find<ListView>(v_view, "m_list");
-            Assert.Equal(0, v_list.Items.Count);
+            Assert.Empty(v_list.Items);
             v_db.modifyTransactionInfo(v_old, "old", DateTime.Today.AddDays(-3), 0, 0, false, true);
-            Assert.Equal(1, v_list.Items.Count);
+            Assert.Single(v_list.Items);
 
             decimal v_proposed = 0;
             UiDriver.withDialogs(() => UiDriver.click(v_view, "m_add"), d =>
@@ -133,7 +133,7 @@ namespace ExpensesManager.Tests
             UiDriver.select(v_list, i => i.SubItems[1].Text == "Dairy");
             UiDriver.withDialogs(() => UiDriver.click(v_view, "m_remove"), UiDriver.yes);
             Assert.Null(v_db.getTransactionInfoByID(v_shop.m_id));
-            Assert.Equal(1, v_list.Items.Count);
+            Assert.Single(v_list.Items);
         }
 
         [Fact]
@@ -157,7 +157,7 @@ namespace ExpensesManager.Tests
             Assert.Equal(2, v_scheduled.Items.Count);
             Assert.Equal("every 1 months from " + DateTime.Today.AddMonths(-1).ToString("yyyy-MM-dd") + ", 3 times", v_scheduled.Items[0].SubItems[1].Text);
             Assert.Equal(4, v_view.PendingCount);
-            Assert.Equal(0, UiDriver.find<ListView>(v_transactions, "m_list").Items.Count);
+            Assert.Empty(UiDriver.find<ListView>(v_transactions, "m_list").Items);
 
             UiDriver.select(v_pending, i => i.SubItems[1].Text == "Rent" && i.Text == DateTime.Today.AddMonths(-1).ToShortDateString());
             UiDriver.click(v_view, "m_accept");
