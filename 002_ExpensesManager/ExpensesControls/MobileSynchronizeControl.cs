@@ -58,7 +58,7 @@ namespace ExpensesControls
 			m_server = new TCPFileTransfer.FileClientServer();
 			m_server.EventClientConnected = (id, ep) => _onUi(() => { m_authorized = false; _log("Phone connected from " + ep); });
 			m_server.EventConnectionClosed = id => _onUi(() => { m_authorized = false; _log("Connection closed"); });
-			m_server.EventFileReceived = ms => _onUi(() => _handleFile(ms.ToArray()));
+			m_server.EventFileReceived = ms => _onUi(() => _receive(ms.ToArray()));
 			m_server.listen(v_port);
 			_log("Listening on port " + v_port);
 			_showState();
@@ -77,6 +77,19 @@ namespace ExpensesControls
 		public void closingProc()
 		{
 			stopListening();
+		}
+
+		private void _receive(byte[] _file)
+		{
+			try
+			{
+				_handleFile(_file);
+			}
+			catch (Exception e)
+			{
+				_log("Refused a file: " + e.Message);
+				_send(new COperationResponse { m_success = false, m_error_info = e.Message });
+			}
 		}
 
 		private void _handleFile(byte[] _file)

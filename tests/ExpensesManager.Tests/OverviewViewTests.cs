@@ -160,6 +160,10 @@ namespace ExpensesManager.Tests
             Assert.Contains("Operations: success", v_output);
             Assert.Equal(3f, v_db.getTransactionsFromTime(DateTime.Today, DateTime.Today).Single().m_sum);
             Assert.Contains(UiDriver.find<ListBox>(v_view, "m_log").Items.Cast<string>(), l => l.EndsWith("Received ExportOperations (" + new FileInfo(v_file).Length + " bytes)"));
+            File.WriteAllText(v_file, "<ExportOperations><AddedTransactions>");
+            Assert.False(phone("pin", v_file, v_port, out v_output));
+            Assert.Contains("Operations: refused", v_output);
+            Assert.Single(v_db.getTransactionsFromTime(DateTime.Today, DateTime.Today));
             v_view.closingProc();
             Assert.False(v_view.IsListening);
             v_form.Close();
