@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CommonClasses;
@@ -29,8 +30,9 @@ namespace ExpensesControls
 		private void _refresh()
 		{
 			m_accounts.Items.Clear();
+			Dictionary<uint, string> v_persons = CViewHelpers.names(m_db, false);
 			foreach (CDatabaseManipulator.CBankAccount v_acc in m_db.getBankAccounts())
-				CViewHelpers.addItem(m_accounts, v_acc, v_acc.m_display_name, v_acc.m_bank_name, v_acc.m_account_number, CViewHelpers.personName(m_db, v_acc.m_person_id));
+				CViewHelpers.addItem(m_accounts, v_acc, v_acc.m_display_name, v_acc.m_bank_name, v_acc.m_account_number, CViewHelpers.name(v_persons, v_acc.m_person_id));
 			m_persons.Items.Clear();
 			foreach (CDatabaseManipulator.CPerson v_person in m_db.getPersons())
 				CViewHelpers.addItem(m_persons, v_person, v_person.m_display_name, v_person.m_extra_data);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using CommonClasses;
 
@@ -11,6 +12,8 @@ namespace ExpensesControls
 	public class CRangeListControl : UserControl
 	{
 		protected CDatabaseManipulator m_db;
+		private Dictionary<uint, string> m_account_names = new Dictionary<uint, string>();
+		private Dictionary<uint, string> m_person_names = new Dictionary<uint, string>();
 		private ListView m_view;
 		private ListViewColumnSorter m_sorter;
 
@@ -51,11 +54,27 @@ namespace ExpensesControls
 			m_view.Items.Clear();
 			if (m_db != null && m_db.isConnected() && GUICfg != null)
 			{
+				m_account_names = CViewHelpers.names(m_db, true);
+				m_person_names = CViewHelpers.names(m_db, false);
 				fillList(CViewHelpers.rangeStart(GUICfg), CViewHelpers.rangeEnd(GUICfg));
 				if (m_sorter.SortColumn >= 0)
 					m_sorter.sortByColumn(m_sorter.SortColumn, m_sorter.SortOrder);
 			}
 			m_view.EndUpdate();
+		}
+
+		/// <summary>
+		/// The names of the accounts and persons as they were at the last refresh, for the items and
+		/// their sorting.
+		/// </summary>
+		protected string accountName(uint _id)
+		{
+			return CViewHelpers.name(m_account_names, _id);
+		}
+
+		protected string personName(uint _id)
+		{
+			return CViewHelpers.name(m_person_names, _id);
 		}
 
 		/// <summary>

@@ -42,16 +42,18 @@ namespace ExpensesControls
 			_combo.SelectedItem = _combo.Items.Cast<ComboBoxItem>().FirstOrDefault(i => (uint)i.Tag == _id) ?? (_combo.Items.Count > 0 ? _combo.Items[0] : null);
 		}
 
-		public static string accountName(CDatabaseManipulator _db, uint _id)
+		/// <summary>
+		/// The display names of the bank accounts (when _accounts) or of the persons, by id.
+		/// </summary>
+		public static Dictionary<uint, string> names(CDatabaseManipulator _db, bool _accounts)
 		{
-			CDatabaseManipulator.CBankAccount v_acc = _id == 0 ? null : _db.findBankAccount(_id);
-			return v_acc == null ? "" : v_acc.m_display_name;
+			return _accounts ? _db.getBankAccounts().ToDictionary(a => a.m_account_id, a => a.m_display_name) : _db.getPersons().ToDictionary(p => p.m_person_id, p => p.m_display_name);
 		}
 
-		public static string personName(CDatabaseManipulator _db, uint _id)
+		public static string name(Dictionary<uint, string> _names, uint _id)
 		{
-			CDatabaseManipulator.CPerson v_person = _id == 0 ? null : _db.findPerson(_id);
-			return v_person == null ? "" : v_person.m_display_name;
+			string v_name;
+			return _names.TryGetValue(_id, out v_name) ? v_name : "";
 		}
 
 		public static string currency(AppConfiguration _cfg)

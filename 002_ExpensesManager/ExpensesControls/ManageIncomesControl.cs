@@ -16,8 +16,8 @@ namespace ExpensesControls
 			InitializeComponent();
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Date", 100, i => i.m_date);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Value", 100, i => i.m_value);
-			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Account", 110, i => CViewHelpers.accountName(m_db, i.m_account_id));
-			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Person", 110, i => CViewHelpers.personName(m_db, i.m_person_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Account", 110, i => accountName(i.m_account_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Person", 110, i => personName(i.m_person_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Description", 160, i => i.m_description);
 			CViewHelpers.addColumn<CDatabaseManipulator.CIncome>(m_list, "Transparent", 80, i => i.m_transparent);
 			initRangeList(m_list, m_start, m_end);
@@ -28,7 +28,7 @@ namespace ExpensesControls
 			foreach (CDatabaseManipulator.CIncome v_income in m_db.getIncomes().Where(i => i.m_date.Date >= _start && i.m_date.Date <= _end))
 			{
 				CViewHelpers.addItem(m_list, v_income, v_income.m_date.ToShortDateString(), CViewHelpers.money(Configuration, v_income.m_value),
-					CViewHelpers.accountName(m_db, v_income.m_account_id), CViewHelpers.personName(m_db, v_income.m_person_id), v_income.m_description, v_income.m_transparent ? "yes" : "");
+					accountName(v_income.m_account_id), personName(v_income.m_person_id), v_income.m_description, v_income.m_transparent ? "yes" : "");
 			}
 		}
 

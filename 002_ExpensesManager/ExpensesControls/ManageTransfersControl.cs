@@ -16,8 +16,8 @@ namespace ExpensesControls
 		{
 			InitializeComponent();
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Date", 100, t => t.Date);
-			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "From", 130, t => CViewHelpers.accountName(m_db, t.AccountFrom));
-			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "To", 130, t => CViewHelpers.accountName(m_db, t.AccountTo));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "From", 130, t => accountName(t.AccountFrom));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "To", 130, t => accountName(t.AccountTo));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Money", 100, t => t.Money);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransfer>(m_list, "Description", 200, t => t.Description);
 			initRangeList(m_list, m_start, m_end);
@@ -27,8 +27,8 @@ namespace ExpensesControls
 		{
 			foreach (CDatabaseManipulator.CTransfer v_transfer in m_db.getTransfers().Where(t => t.Date.Date >= _start && t.Date.Date <= _end))
 			{
-				CViewHelpers.addItem(m_list, v_transfer, v_transfer.Date.ToShortDateString(), CViewHelpers.accountName(m_db, v_transfer.AccountFrom),
-					CViewHelpers.accountName(m_db, v_transfer.AccountTo), CViewHelpers.money(Configuration, v_transfer.Money), v_transfer.Description);
+				CViewHelpers.addItem(m_list, v_transfer, v_transfer.Date.ToShortDateString(), accountName(v_transfer.AccountFrom),
+					accountName(v_transfer.AccountTo), CViewHelpers.money(Configuration, v_transfer.Money), v_transfer.Description);
 			}
 		}
 

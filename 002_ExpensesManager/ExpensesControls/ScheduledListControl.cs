@@ -64,11 +64,19 @@ namespace ExpensesControls
 		}
 
 		/// <summary>
+		/// The parts of a period pattern of stubs/RecurrenceGenerator by name, for example "unit" to "M".
+		/// </summary>
+		public static Dictionary<string, string> periodParts(string _pattern)
+		{
+			return _pattern.Split(';').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+		}
+
+		/// <summary>
 		/// The period pattern as a text, for example "every 2 weeks from 2026-01-05, 10 times".
 		/// </summary>
 		public static string describePeriod(string _pattern)
 		{
-			Dictionary<string, string> v_parts = _pattern.Split(';').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+			Dictionary<string, string> v_parts = periodParts(_pattern);
 			return "every " + v_parts["every"] + " " + s_units[v_parts["unit"]] + " from " + v_parts["start"]
 				+ (v_parts.ContainsKey("end") ? " until " + v_parts["end"] : ", " + v_parts["count"] + " times");
 		}

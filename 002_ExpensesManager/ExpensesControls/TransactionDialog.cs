@@ -74,7 +74,7 @@ namespace ExpensesControls
 			}
 			set
 			{
-				Dictionary<string, string> v_parts = value.Split(';').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
+				Dictionary<string, string> v_parts = ScheduledListControl.periodParts(value);
 				m_period_start.Value = DateTime.ParseExact(v_parts["start"], "yyyy-MM-dd", CultureInfo.InvariantCulture);
 				m_period_every.Value = int.Parse(v_parts["every"], CultureInfo.InvariantCulture);
 				m_period_unit.SelectedIndex = Array.IndexOf(s_units, v_parts["unit"]);

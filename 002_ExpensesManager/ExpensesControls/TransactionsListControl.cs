@@ -17,8 +17,8 @@ namespace ExpensesControls
 			InitializeComponent();
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Date", 100, t => t.m_time);
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Comment", 220, t => t.m_comment);
-			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Account", 120, t => CViewHelpers.accountName(m_db, t.m_bank_account_id));
-			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Person", 120, t => CViewHelpers.personName(m_db, t.m_person_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Account", 120, t => accountName(t.m_bank_account_id));
+			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Person", 120, t => personName(t.m_person_id));
 			CViewHelpers.addColumn<CDatabaseManipulator.CTransaction>(m_list, "Sum", 100, t => t.m_sum);
 			initRangeList(m_list, m_start, m_end);
 		}
@@ -27,8 +27,8 @@ namespace ExpensesControls
 		{
 			foreach (CDatabaseManipulator.CTransaction v_tr in m_db.getTransactionsFromTime(_start, _end))
 			{
-				CViewHelpers.addItem(m_list, v_tr, v_tr.m_time.ToShortDateString(), v_tr.m_comment, CViewHelpers.accountName(m_db, v_tr.m_bank_account_id),
-					CViewHelpers.personName(m_db, v_tr.m_person_id), CViewHelpers.money(Configuration, v_tr.m_sum));
+				CViewHelpers.addItem(m_list, v_tr, v_tr.m_time.ToShortDateString(), v_tr.m_comment, accountName(v_tr.m_bank_account_id),
+					personName(v_tr.m_person_id), CViewHelpers.money(Configuration, v_tr.m_sum));
 			}
 		}
 
