@@ -72,10 +72,13 @@ namespace ExpensesControls
 		}
 
 		/// <summary>
-		/// The period pattern as a text, for example "every 2 weeks from 2026-01-05, 10 times".
+		/// The period pattern as a text, for example "every 2 weeks from 2026-01-05, 10 times"; empty
+		/// for an empty pattern (as an upgraded database holds).
 		/// </summary>
 		public static string describePeriod(string _pattern)
 		{
+			if (_pattern.Length == 0)
+				return "";
 			Dictionary<string, string> v_parts = periodParts(_pattern);
 			return "every " + v_parts["every"] + " " + s_units[v_parts["unit"]] + " from " + v_parts["start"]
 				+ (v_parts.ContainsKey("end") ? " until " + v_parts["end"] : ", " + v_parts["count"] + " times");

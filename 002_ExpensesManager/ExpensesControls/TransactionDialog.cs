@@ -74,6 +74,8 @@ namespace ExpensesControls
 			}
 			set
 			{
+				if (value.Length == 0)
+					return;
 				Dictionary<string, string> v_parts = ScheduledListControl.periodParts(value);
 				m_period_start.Value = DateTime.ParseExact(v_parts["start"], "yyyy-MM-dd", CultureInfo.InvariantCulture);
 				m_period_every.Value = int.Parse(v_parts["every"], CultureInfo.InvariantCulture);

@@ -1,7 +1,8 @@
 // Stand-in for the recurrence library that PendingTransactionsCalculator calls. Its pattern text is
 // its own: "start=2026-01-31;every=1;unit=M;end=2026-12-31" or, with a number of times instead of an
 // end date, "start=2026-01-05;every=2;unit=W;count=10". Units: D (days), W (weeks), M (months);
-// every is 1 or more. Values holds every occurrence from the start on, so it is always finite.
+// every is 1 or more. Values holds every occurrence from the start on, so it is always finite; an
+// empty pattern (as an upgraded database holds) has none.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +19,8 @@ namespace RecurrenceGenerator
     {
         public static RecurrenceValues GetRecurrenceValues(string _pattern)
         {
+            if (_pattern.Length == 0)
+                return new RecurrenceValues();
             Dictionary<string, string> v_parts = _pattern.Split(';').Select(p => p.Split('=')).ToDictionary(p => p[0].Trim(), p => p[1].Trim());
             DateTime v_start = DateTime.ParseExact(v_parts["start"], "yyyy-MM-dd", CultureInfo.InvariantCulture);
             int v_every = int.Parse(v_parts["every"], CultureInfo.InvariantCulture);

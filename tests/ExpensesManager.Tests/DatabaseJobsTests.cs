@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using CommonClasses;
+using ExpensesControls;
 using MobileExchangeSchemat;
 using Xunit;
 
@@ -65,6 +67,11 @@ namespace ExpensesManager.Tests
             Assert.Equal(new Version("1.0.0.3"), v_db.getDBVersion());
             Assert.Equal(2, v_db.getProductOrder()[4]);
             Assert.Equal(3f, v_db.getTransactionsFromTime(new DateTime(2026, 3, 10), new DateTime(2026, 3, 10)).Single().m_sum);
+            ScheduledListControl v_scheduler = new ScheduledListControl();
+            v_scheduler.DatabaseManipulator = v_db;
+            Assert.Equal("", UiDriver.find<ListView>(v_scheduler, "m_scheduled").Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+            using (TransactionDialog v_dialog = new TransactionDialog(v_db, null, true) { Period = "" })
+                Assert.StartsWith("start=" + DateTime.Today.ToString("yyyy-MM-dd") + ";", v_dialog.Period);
             uint v_account = v_db.addBankAccount(new CDatabaseManipulator.CBankAccount { m_display_name = "Cash" });
             v_db.addIncome(new CDatabaseManipulator.CIncome { m_date = s_jan, m_value = 10, m_account_id = v_account, m_description = "" });
             v_db.addTransfer(new CDatabaseManipulator.CTransfer { AccountFrom = v_account, Money = 4, Date = s_jan.AddDays(1), Description = "" });

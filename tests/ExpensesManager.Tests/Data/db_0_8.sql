@@ -21,3 +21,5 @@ INSERT INTO Relations VALUES (1, 2), (2, 3), (2, 4);
 INSERT INTO Persons VALUES (1, 'Ann', '');
 INSERT INTO Transactions VALUES (1, '2026-03-10 00:00:00', 'Shop', 1, 0);
 INSERT INTO Purchase VALUES (1, 1, 3, 2, 1.5, '');
+INSERT INTO Transactions VALUES (2, '2026-01-05 00:00:00', 'Rent', NULL, 1);
+INSERT INTO Scheduled VALUES (1, 2, 3);
