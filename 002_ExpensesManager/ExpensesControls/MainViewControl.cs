@@ -56,6 +56,8 @@ namespace ExpensesControls
 			bool v_connected = m_db != null && m_db.isConnected();
 			m_summary.Visible = v_connected;
 			m_no_database.Visible = !v_connected;
+			foreach (LinkLabel v_link in new[] { m_add_product, m_add_transaction, m_manage_products, m_manage_transactions, m_manage_incomes })
+				v_link.Enabled = v_connected;
 			if (!v_connected)
 				return;
 			DateTime v_month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);

@@ -64,6 +64,7 @@ namespace ExpensesManager.Tests
             Assert.Equal(3, v_db.getPersons().Count);
             Assert.True(v_db.getNumberTransactions() > 100);
             Assert.StartsWith("Transactions: ", UiDriver.find<Label>(v_view, "m_transactions").Text);
+            Assert.True(UiDriver.find<LinkLabel>(v_view, "m_add_transaction").Enabled);
             UiDriver.withDialogs(v_view.wizard);
         }
 

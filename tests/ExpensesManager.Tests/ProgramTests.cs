@@ -96,6 +96,8 @@ namespace ExpensesManager.Tests
             {
                 foreach (string v_link in s_views.Keys)
                     Assert.Equal(v_link == "m_main_button" || v_link == "m_button_configuration", UiDriver.find<LinkLabel>(f, v_link).Enabled);
+                foreach (string v_link in new[] { "m_add_product", "m_add_transaction", "m_manage_products", "m_manage_transactions", "m_manage_incomes" })
+                    Assert.False(UiDriver.find<LinkLabel>(f, v_link).Enabled, v_link);
             }, d => UiDriver.click(d, "m_cancel"));
         }
     }
