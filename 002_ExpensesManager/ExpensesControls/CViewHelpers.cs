@@ -77,14 +77,15 @@ namespace ExpensesControls
 		}
 
 		/// <summary>
-		/// Date pickers of the shared range: they show it when shown, and a change goes into it and
-		/// calls _changed.
+		/// Date pickers of the shared range: they show it when shown, and a change the user makes goes
+		/// into it and calls _changed.
 		/// </summary>
 		public static void bindRange(DateTimePicker _start, DateTimePicker _end, Func<CAppCommonGUIElements> _gui, Action _changed)
 		{
+			bool v_showing = false;
 			EventHandler v_picked = (s, e) =>
 			{
-				if (_gui() != null && _gui().m_time_range.checkIfDateChanged(_start, _end))
+				if (!v_showing && _gui() != null && _gui().m_time_range.checkIfDateChanged(_start, _end))
 					_changed();
 			};
 			_start.ValueChanged += v_picked;
@@ -93,9 +94,11 @@ namespace ExpensesControls
 			{
 				if (_gui() != null && _start.Visible)
 				{
+					v_showing = true;
 					_start.Checked = _gui().m_time_range.m_enable_start_time;
 					_end.Checked = _gui().m_time_range.m_enable_end_time;
 					_gui().m_time_range.copyToControls(_start, _end);
+					v_showing = false;
 				}
 			};
 		}

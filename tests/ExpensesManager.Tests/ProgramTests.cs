@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -28,6 +29,26 @@ namespace ExpensesManager.Tests
             Application.DoEvents();
         }
 
+        static Control shownView(Form _main)
+        {
+            TableLayoutPanel v_table = UiDriver.find<TableLayoutPanel>(_main, "m_main_table_layout");
+            return v_table.Controls.Cast<Control>().Single(c => v_table.GetColumn(c) == 1 && c.Visible);
+        }
+
+        // Saves a configuration without the update check, with a current profile of _database when given.
+        static void saveConfiguration(string _database)
+        {
+            TestDatabase.defaultDatabaseAndConfiguration();
+            AppConfiguration v_cfg = new AppConfiguration();
+            if (_database != null)
+            {
+                v_cfg.Profiles.addProfile(new AppConfiguration.CProfile { UserName = "home", DatabasePath = _database });
+                v_cfg.CurrentUser = "home";
+            }
+            v_cfg.setCheckForUpdates(false);
+            v_cfg.save();
+        }
+
         // Starts the program through Program.Main with the saved configuration; _use gets its window
         // once it has been shown and for a while, and the window is closed after.
         static void runProgram(Action<Form> _use, params Action<Form>[] _dialogs)
@@ -54,12 +75,7 @@ namespace ExpensesManager.Tests
         [Fact]
         public void programShowsEveryViewOfItsDatabase()
         {
-            TestDatabase.defaultDatabaseAndConfiguration();
-            AppConfiguration v_cfg = new AppConfiguration();
-            v_cfg.Profiles.addProfile(new AppConfiguration.CProfile { UserName = "home", DatabasePath = TestDatabase.create() });
-            v_cfg.CurrentUser = "home";
-            v_cfg.setCheckForUpdates(false);
-            v_cfg.save();
+            saveConfiguration(TestDatabase.create());
             List<string> v_shown = new List<string>();
             runProgram(f =>
             {
@@ -70,7 +86,7 @@ namespace ExpensesManager.Tests
                 foreach (KeyValuePair<string, Type> v_link in s_views)
                 {
                     clickLink(f, v_link.Key);
-                    Control v_view = v_table.Controls.Cast<Control>().Single(c => v_table.GetColumn(c) == 1 && c.Visible);
+                    Control v_view = shownView(f);
                     Assert.IsType(v_link.Value, v_view);
                     Assert.True(v_view.Top < 10 && v_view.Height > v_table.Height - 10, v_link.Key + " fills its cell");
                     v_shown.Add(v_link.Key);
@@ -88,10 +104,7 @@ namespace ExpensesManager.Tests
         [Fact]
         public void programWithoutADatabaseDisablesTheDataLinks()
         {
-            TestDatabase.defaultDatabaseAndConfiguration();
-            AppConfiguration v_cfg = new AppConfiguration();
-            v_cfg.setCheckForUpdates(false);
-            v_cfg.save();
+            saveConfiguration(null);
             runProgram(f =>
             {
                 foreach (string v_link in s_views.Keys)
@@ -99,6 +112,33 @@ namespace ExpensesManager.Tests
                 foreach (string v_link in new[] { "m_add_product", "m_add_transaction", "m_manage_products", "m_manage_transactions", "m_manage_incomes" })
                     Assert.False(UiDriver.find<LinkLabel>(f, v_link).Enabled, v_link);
             }, d => UiDriver.click(d, "m_cancel"));
+        }
+
+        [Fact]
+        public void showingAViewKeepsTheSharedDateRange()
+        {
+            string v_path = TestDatabase.create();
+            CDatabaseManipulator v_db = new CDatabaseManipulator(v_path, CultureInfo.CurrentCulture);
+            v_db.Connect();
+            DateTime v_start = DateTime.Today.AddMonths(-2), v_end = v_start.AddDays(15);
+            foreach (DateTime v_day in new[] { v_start.AddDays(5), DateTime.Today })
+                v_db.addIncome(new CDatabaseManipulator.CIncome { m_date = v_day, m_value = 10, m_description = "" });
+            saveConfiguration(v_path);
+            runProgram(f =>
+            {
+                clickLink(f, "m_button_reports");
+                UiDriver.find<DateTimePicker>(shownView(f), "m_start").Value = v_start;
+                UiDriver.find<DateTimePicker>(shownView(f), "m_end").Value = v_end;
+                Action<string> v_show = _link =>
+                {
+                    clickLink(f, _link);
+                    Assert.Equal(v_start, UiDriver.find<DateTimePicker>(shownView(f), "m_start").Value.Date);
+                    Assert.Equal(v_end, UiDriver.find<DateTimePicker>(shownView(f), "m_end").Value.Date);
+                };
+                v_show("c_button_income");
+                Assert.Single(UiDriver.find<ListView>(shownView(f), "m_list").Items);
+                v_show("m_button_reports");
+            });
         }
     }
 }
