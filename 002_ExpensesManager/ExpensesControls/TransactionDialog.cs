@@ -68,9 +68,9 @@ namespace ExpensesControls
 		{
 			get
 			{
-				return "start=" + m_period_start.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + ";every=" + m_period_every.Value
+				return "start=" + m_period_start.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + ";every=" + _shown(m_period_every)
 					+ ";unit=" + s_units[m_period_unit.SelectedIndex]
-					+ (m_until.Checked ? ";end=" + m_period_end.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : ";count=" + m_period_count.Value);
+					+ (m_until.Checked ? ";end=" + m_period_end.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : ";count=" + _shown(m_period_count));
 			}
 			set
 			{
@@ -91,7 +91,7 @@ namespace ExpensesControls
 
 		public Reminder Reminder
 		{
-			get { return new Reminder { Value = (uint)m_reminder_value.Value, Unit = (Reminder.ReminderUnit)m_reminder_unit.SelectedIndex }; }
+			get { return new Reminder { Value = (uint)_shown(m_reminder_value), Unit = (Reminder.ReminderUnit)m_reminder_unit.SelectedIndex }; }
 			set
 			{
 				m_reminder_value.Value = value.Value;
@@ -105,6 +105,16 @@ namespace ExpensesControls
 			ListViewItem v_item = CViewHelpers.addItem(m_purchase_list, _purchase, _purchase.m_pt.m_name, UIConverters.numberToString(_purchase.m_amount, 3),
 				CViewHelpers.money(m_cfg, _purchase.m_price), _purchase.m_comment, CViewHelpers.money(m_cfg, _purchase.m_amount * _purchase.m_price));
 			_showTotal();
+		}
+
+		/// <summary>
+		/// The number a box shows, within its limits: under Mono a number typed over the box's text can
+		/// leave its Value as it was (when the box last set the same text itself).
+		/// </summary>
+		private static decimal _shown(NumericUpDown _box)
+		{
+			decimal v_value;
+			return decimal.TryParse(_box.Text, out v_value) ? Math.Min(_box.Maximum, Math.Max(_box.Minimum, v_value)) : _box.Value;
 		}
 
 		private void _showTotal()
@@ -135,7 +145,7 @@ namespace ExpensesControls
 			CDatabaseManipulator.CProductType v_product = m_products.ActiveProduct == 0 ? null : m_db.getProductTypeById(m_products.ActiveProduct);
 			if (v_product == null)
 				return;
-			addPurchase(new CDatabaseManipulator.CArticlesForTransaction { m_pt = v_product, m_amount = (float)m_amount.Value, m_price = (float)m_price.Value, m_comment = m_purchase_comment.Text });
+			addPurchase(new CDatabaseManipulator.CArticlesForTransaction { m_pt = v_product, m_amount = (float)_shown(m_amount), m_price = (float)_shown(m_price), m_comment = m_purchase_comment.Text });
 			m_purchase_comment.Text = "";
 		}
 

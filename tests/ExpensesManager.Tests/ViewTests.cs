@@ -171,7 +171,7 @@ namespace ExpensesManager.Tests
             UiDriver.select(v_scheduled, i => i.Text == "Power");
             UiDriver.withDialogs(() => UiDriver.click(v_view, "m_edit"), d =>
             {
-                UiDriver.find<NumericUpDown>(d, "m_reminder_value").Value = 2;
+                UiDriver.find<NumericUpDown>(d, "m_reminder_value").Text = "2";
                 UiDriver.click(d, "m_ok");
             });
             Assert.Equal("D2", v_db.getAllScheduledTransactions().Single(s => s.Description == "Power").Reminder.StringRepresentation);
