@@ -189,7 +189,8 @@ namespace ExpensesControls
 			// 
 			// m_total
 			// 
-			this.m_total.Location = new System.Drawing.Point(12, 472);
+			this.m_total.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.m_total.Location = new System.Drawing.Point(12, 584);
 			this.m_total.Size = new System.Drawing.Size(300, 20);
 			this.m_total.Name = "m_total";
 			// 
@@ -197,7 +198,8 @@ namespace ExpensesControls
 			// 
 			this.m_ok.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.m_ok.Enabled = false;
-			this.m_ok.Location = new System.Drawing.Point(472, 468);
+			this.m_ok.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.m_ok.Location = new System.Drawing.Point(472, 580);
 			this.m_ok.Size = new System.Drawing.Size(75, 24);
 			this.m_ok.Text = "OK";
 			this.m_ok.Name = "m_ok";
@@ -205,14 +207,15 @@ namespace ExpensesControls
 			// m_cancel
 			// 
 			this.m_cancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.m_cancel.Location = new System.Drawing.Point(553, 468);
+			this.m_cancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+			this.m_cancel.Location = new System.Drawing.Point(553, 580);
 			this.m_cancel.Size = new System.Drawing.Size(75, 24);
 			this.m_cancel.Text = "Cancel";
 			this.m_cancel.Name = "m_cancel";
 			// 
 			// m_schedule_group
 			// 
-			this.m_schedule_group.Location = new System.Drawing.Point(12, 500);
+			this.m_schedule_group.Location = new System.Drawing.Point(12, 468);
 			this.m_schedule_group.Size = new System.Drawing.Size(616, 104);
 			this.m_schedule_group.Text = "Period and reminder";
 			this.m_schedule_group.Name = "m_schedule_group";

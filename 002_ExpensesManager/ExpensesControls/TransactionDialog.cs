@@ -26,7 +26,7 @@ namespace ExpensesControls
 			InitializeComponent();
 			m_schedule_group.Visible = _scheduled;
 			if (!_scheduled)
-				ClientSize = new System.Drawing.Size(ClientSize.Width, m_schedule_group.Top);
+				ClientSize = new System.Drawing.Size(ClientSize.Width, ClientSize.Height - m_ok.Top + m_schedule_group.Top);
 			CViewHelpers.fillAccounts(m_account, _db, "(none)");
 			CViewHelpers.fillPersons(m_person, _db, "(none)");
 			m_period_unit.SelectedIndex = 2;

@@ -78,6 +78,8 @@ namespace ExpensesManager.Tests
                         UiDriver.find<NumericUpDown>(d, "m_price").Value = v_purchase.Item3;
                     UiDriver.click(d, "m_add_purchase");
                 }
+                Button v_ok = UiDriver.find<Button>(d, "m_ok");
+                Assert.True(v_ok.Bottom < d.ClientSize.Height && d.Controls.Cast<Control>().All(c => !c.Visible || c.Bottom < v_ok.Top || new[] { "m_ok", "m_cancel", "m_total" }.Contains(c.Name)), "OK and Cancel at the bottom");
                 UiDriver.click(d, "m_ok");
             };
         }
