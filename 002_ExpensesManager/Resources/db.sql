@@ -45,4 +45,4 @@ INSERT INTO Groups VALUES (7, 'Transport', '', NULL);
 INSERT INTO Groups VALUES (8, 'Fuel', '', NULL);
 INSERT INTO Relations VALUES (1, 2), (2, 3), (2, 4), (1, 5), (5, 6), (1, 7), (7, 8);
 INSERT INTO ProductOrder VALUES (2, 1), (3, 1), (4, 2), (5, 2), (6, 1), (7, 3), (8, 1);
-INSERT INTO Generator VALUES (3, 30, 1, 10, 1.5, 4), (4, 20, 1, 5, 0.8, 2.5), (6, 1, 1, 1, 40, 120), (8, 8, 0, 2, 30, 70);
+INSERT INTO Generator VALUES (3, 30, 1, 10, 1.5, 4), (4, 20, 1, 5, 0.8, 2.5), (6, 1, 1, 1, 40, 120), (8, 8, 1, 2, 30, 70);

@@ -111,6 +111,9 @@ namespace ExpensesManager.Tests
             Assert.Equal(3, v_db.getBankAccounts().Count);
             Assert.True(v_db.calculateNumerIncomes(true) >= 3 * 24);
             Assert.True(v_db.getNumberTransactions() > 100);
+            LinkedList<CDatabaseManipulator.CArticlesReport> v_purchases = v_db.reportArticles(DateTime.MinValue, DateTime.Today);
+            Assert.True(v_purchases.Min(a => a.m_amount) >= 1);
+            Assert.Contains(v_purchases, a => a.m_product_id == 8);
             Assert.True(v_progress > 90);
         }
 
