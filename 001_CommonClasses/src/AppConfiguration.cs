@@ -61,6 +61,16 @@ namespace CommonClasses
                 }
             }
 
+            /// <summary>
+            /// The stored hash, so that the configuration file keeps it.
+            /// </summary>
+            [XmlElement("Password")]
+            public string PasswordHash
+            {
+                get { return m_password; }
+                set { m_password = value; }
+            }
+
             public bool isValidPassword(string _pass)
             {
                 if (_pass.Length != 0)
@@ -401,7 +411,7 @@ namespace CommonClasses
             try
             {
                 xmlCfg = new XmlSerializer(typeof(CCfg));
-                using (FileStream fileCfg = new FileStream(_cfgFilename, FileMode.Open))
+                using (FileStream fileCfg = new FileStream(_cfgFilename, FileMode.Open, FileAccess.Read))
                 {
                     updateConfiguration(xmlCfg.Deserialize(fileCfg) as CCfg);
                 }
@@ -431,14 +441,17 @@ namespace CommonClasses
         {
             List<System.Globalization.CultureInfo> m_list_cultures;
             readonly object m_synchro = new object();
+            readonly Thread m_thread;
 
             public CEnumAvailableLanguages()
             {
-                new Thread(enumLanguages).Start();
+                m_thread = new Thread(enumLanguages);
+                m_thread.Start();
             }
 
             public List<System.Globalization.CultureInfo> getListCultures()
             {
+                m_thread.Join();
                 lock (m_synchro)
                 {
                     return m_list_cultures;

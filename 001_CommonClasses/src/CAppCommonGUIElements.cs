@@ -55,12 +55,11 @@ namespace CommonClasses
 				if (m_end_time != _time_end.Value)
 					_time_end.Value = new DateTime(m_end_time.Ticks);
 
-				// The Checked mismatch is answered by setting Enabled, not Checked.
 				if (m_enable_start_time != _time_start.Checked)
-					_time_start.Enabled = m_enable_start_time;
+					_time_start.Checked = m_enable_start_time;
 
 				if (m_enable_end_time != _time_end.Checked)
-					_time_end.Enabled = m_enable_end_time;
+					_time_end.Checked = m_enable_end_time;
 			}
 
 			/// <summary>

@@ -56,7 +56,7 @@ namespace CommonClasses
 		/// Filled by initTemplate from the text between consecutive section marks. A missing mark
 		/// stops the scan, so later entries keep their previous contents.
 		/// </summary>
-		private readonly string[] m_sections = new string[6];
+		private readonly string[] m_sections = { "", "", "", "", "", "" };
 		static private readonly String[] m_sections_marks = { 
 			"<!_SECTION_1>",
 			"<!_SECTION_2>",
@@ -167,6 +167,7 @@ namespace CommonClasses
 			{
 				StreamReader sr = new StreamReader(filename);
 				string all_data = sr.ReadToEnd();
+				sr.Close();
 
 				int from = 0;
 
@@ -195,7 +196,7 @@ namespace CommonClasses
 				}
 			}
 				
-			catch (System.IO.FileLoadException ex)
+			catch (System.IO.IOException ex)
 			{
 			}
 

@@ -27,7 +27,7 @@ namespace CommonClasses
                 {
                     if (currentCulture.ThreeLetterISOLanguageName != "IVL")
                     {
-                        string currentRegionSymbol = (new RegionInfo(currentCulture.LCID)).ISOCurrencySymbol;
+                        string currentRegionSymbol = (new RegionInfo(currentCulture.Name)).ISOCurrencySymbol;
 
                         if (!moneyMap.Keys.Contains(currentRegionSymbol))
                         {
@@ -54,13 +54,13 @@ namespace CommonClasses
                 }
                 else
                 {
-                    return (new RegionInfo(currentCulture.LCID)).CurrencySymbol;
+                    return (new RegionInfo(currentCulture.Name)).CurrencySymbol;
                 }
             }
 
             public static string getCurrentCurrencyIso()
             {
-                return (new RegionInfo(CultureInfo.CurrentCulture.LCID)).ISOCurrencySymbol;
+                return (new RegionInfo(CultureInfo.CurrentCulture.Name)).ISOCurrencySymbol;
             }
 
             public static string getCurrencyName(string isoMoney)
@@ -73,7 +73,7 @@ namespace CommonClasses
                 }
                 else
                 {
-                    return (new RegionInfo(currentCulture.LCID)).CurrencyEnglishName;
+                    return (new RegionInfo(currentCulture.Name)).CurrencyEnglishName;
                 }
             }
 

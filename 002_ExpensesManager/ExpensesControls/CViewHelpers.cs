@@ -95,8 +95,6 @@ namespace ExpensesControls
 				if (_gui() != null && _start.Visible)
 				{
 					v_showing = true;
-					_start.Checked = _gui().m_time_range.m_enable_start_time;
-					_end.Checked = _gui().m_time_range.m_enable_end_time;
 					_gui().m_time_range.copyToControls(_start, _end);
 					v_showing = false;
 				}

@@ -28,7 +28,8 @@ namespace ExpensesManager.Tests
             v_db.addPurchase(v_tr, 3, 2.5f, 2, "", false);
 
             string v_templates = TestDatabase.templates();
-            CGenerateReportHtml v_report = new CGenerateReportHtml("USD") { Database = v_db, TemplateDir = v_templates };
+            CGenerateReportHtml v_report = new CGenerateReportHtml("USD") { Database = v_db, TemplateDir = Path.Combine(v_templates, "missing") };
+            v_report.TemplateDir = v_templates;
             List<double> v_progress = new List<double>();
             v_report.EventProgress += (x, p) => v_progress.Add(x);
             string v_html = v_report.generateHtml(v_day, v_day.AddDays(1), 0, null);
@@ -107,6 +108,8 @@ namespace ExpensesManager.Tests
             Assert.True(v_loaded.load());
             Assert.Equal("home", v_loaded.CurrentUser);
             Assert.Equal("/tmp/home.mdb", v_loaded.CurrentProfile.DatabasePath);
+            Assert.True(v_loaded.CurrentProfile.isValidPassword("secret"));
+            Assert.False(v_loaded.CurrentProfile.isValidPassword(""));
             Assert.Equal(2, v_loaded.Profiles.size());
             Assert.Equal("pl-PL", v_loaded.getLanguage());
             Assert.False(v_loaded.getCheckForUpdates());
@@ -131,10 +134,7 @@ namespace ExpensesManager.Tests
             Assert.False(Directory.Exists(v_old));
             Assert.False(new AppConfiguration().loadOldCfg(true));
 
-            List<CultureInfo> v_languages = null;
-            for (int i = 0; i < 100 && v_languages == null; i++, Thread.Sleep(50))
-                v_languages = v_old_cfg.getAvailableLanguages();
-            Assert.Equal("en", v_languages.First().Name);
+            Assert.Equal("en", new AppConfiguration().getAvailableLanguages().First().Name);
         }
 
         [Fact]

@@ -128,12 +128,14 @@ namespace ExpensesManager.Tests
             {
                 clickLink(f, "m_button_reports");
                 UiDriver.find<DateTimePicker>(shownView(f), "m_start").Value = v_start;
+                UiDriver.find<DateTimePicker>(shownView(f), "m_start").Checked = false;
                 UiDriver.find<DateTimePicker>(shownView(f), "m_end").Value = v_end;
                 Action<string> v_show = _link =>
                 {
                     clickLink(f, _link);
                     Assert.Equal(v_start, UiDriver.find<DateTimePicker>(shownView(f), "m_start").Value.Date);
                     Assert.Equal(v_end, UiDriver.find<DateTimePicker>(shownView(f), "m_end").Value.Date);
+                    Assert.False(UiDriver.find<DateTimePicker>(shownView(f), "m_start").Checked);
                 };
                 v_show("c_button_income");
                 Assert.Single(UiDriver.find<ListView>(shownView(f), "m_list").Items);
