@@ -450,7 +450,7 @@ namespace CommonClasses
                     accountTo = CommonClasses.DBUtil.getUintFromDB(_row["to"]),
                     Date = (DateTime)_row["date"],
                     Money = (double)_row["money"],
-                    Description = (string)_row["description"]
+                    Description = CommonClasses.DBUtil.getStringFromDB(_row["description"])
                 };
             }
 
@@ -731,8 +731,8 @@ namespace CommonClasses
             bool no_rows_modified = false;
             try
             {
-                // Updates in the given transaction. The insert below runs in the Transaction
-                // property instead. Errors in both steps are ignored.
+                // Updates, or else inserts, in the given transaction. Errors in both steps are
+                // ignored.
                 no_rows_modified = CommonClasses.DBUtil.executeNonQuery(m_odb, SQL_SET_VALUE_IN_CONFIG, _current_transaction, new Object[] { new KeyValuePair<String, String>("V", _value), new KeyValuePair<String, String>("P", _property) }) > 0;
             }
             catch (Exception)
@@ -742,7 +742,7 @@ namespace CommonClasses
             try
             {
                 if (!no_rows_modified)
-                    CommonClasses.DBUtil.executeNonQuery(m_odb, SQL_INSERT_VALUE_IN_CONFIG, Transaction, new Object[] { new KeyValuePair<String, String>("P", _property), new KeyValuePair<String, String>("V", _value) });
+                    CommonClasses.DBUtil.executeNonQuery(m_odb, SQL_INSERT_VALUE_IN_CONFIG, _current_transaction, new Object[] { new KeyValuePair<String, String>("P", _property), new KeyValuePair<String, String>("V", _value) });
             }
             catch (Exception)
             {
@@ -753,10 +753,8 @@ namespace CommonClasses
         // importuje bazy z XML'a dla aplikacji andmoblish
         public bool importExternalData(string _filename)
         {
-            FileStream __fs = new FileStream(_filename, FileMode.Open);
-            bool __ret = importExternalData(__fs);
-            __fs.Close();
-            return __ret;
+            using (FileStream __fs = new FileStream(_filename, FileMode.Open, FileAccess.Read))
+                return importExternalData(__fs);
         }
 
         public bool importExternalData(System.IO.Stream _s)
@@ -892,9 +890,14 @@ namespace CommonClasses
         {
             var _tmp = new CDatabaseManipulator(_filename, null);
             _tmp.Connect(true);
-            var r = _tmp.getDBVersion();
-            _tmp.close();
-            return r;
+            try
+            {
+                return _tmp.getDBVersion();
+            }
+            finally
+            {
+                _tmp.close();
+            }
         }
 
         // dodaje bank account. na wejsciu jest wypelniona klasa. obstalone cos nie wypelnione sie czysci.
@@ -1084,7 +1087,7 @@ namespace CommonClasses
                 BankaccountId = _bankaccount_id,
                 PersonId = _person_id,
                 Scheduled = _scheduled,
-                Pending = false,
+                Pending = _pending,
                 Update = false,
                 Callevent = _callevent
             };
@@ -1105,9 +1108,8 @@ namespace CommonClasses
 
         public void exportCategories(string _path, bool _include_images)
         {
-            FileStream __fs = new FileStream(_path, FileMode.Create);
-            exportCategories(__fs, _include_images);
-            __fs.Close();
+            using (FileStream __fs = new FileStream(_path, FileMode.Create))
+                exportCategories(__fs, _include_images);
         }
 
         public void exportCategories(System.IO.Stream _s, bool _include_images)
@@ -1119,6 +1121,7 @@ namespace CommonClasses
             }
             catch (InvalidOperationException)
             {
+                throw;
             }
 
         }
@@ -1201,7 +1204,7 @@ namespace CommonClasses
                 foreach (MobileExchangeSchemat.CCategory ct in ec.m_categories)
                 {
                     // Throws KeyNotFoundException for a parent id that is not in the file. The
-                    // catch below then swallows it, leaving a partly imported tree.
+                    // catch below passes it on to the caller, leaving a partly imported tree.
                     _modifyTree(newId[ct.m_id], newId[ct.m_parent], false);
                 }
 
@@ -1209,6 +1212,7 @@ namespace CommonClasses
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 

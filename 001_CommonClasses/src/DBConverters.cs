@@ -174,7 +174,7 @@ namespace CommonClasses
 						cpl.convert(m_db);
 				}
 			}
-			catch (IConverterPlugin.CConverterException e)
+			catch (Exception e)
 			{
 				// try to convert back
 				try

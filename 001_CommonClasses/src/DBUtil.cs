@@ -84,9 +84,9 @@ namespace CommonClasses
                 return false;
         }
 
-        private static uint getAddedId(OleDbConnection _odb)
+        private static uint getAddedId(OleDbConnection _odb, OleDbTransaction transaction)
         {
-            OleDbCommand cmd = new OleDbCommand("SELECT @@IDENTITY", _odb);
+            OleDbCommand cmd = new OleDbCommand("SELECT @@IDENTITY", _odb) { Transaction = transaction };
             return (uint)(Int32)cmd.ExecuteScalar();
         }
 
@@ -173,7 +173,7 @@ namespace CommonClasses
 
             cmd.ExecuteNonQuery();
 
-            return getAddedId(_odb);
+            return getAddedId(_odb, transaction);
         }
 
         public static uint addRowToTable(OleDbConnection _odb, OleDbTransaction transaction, String _name, List<System.Collections.Generic.KeyValuePair<String, Object>> _lst)

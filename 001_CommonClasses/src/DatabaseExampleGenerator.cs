@@ -66,6 +66,7 @@ namespace CommonClasses
         private void _generate(object _obj, DoWorkEventArgs _arg)
         {
             generate(m_db);
+            _arg.Cancel = CancellationPending;
         }
 
         private void generate(CDatabaseManipulator _db)
@@ -114,7 +115,7 @@ namespace CommonClasses
             int MAX_MIN_TR_PERSON_COUNT = 3;
             int current_day = 0;
             ReportProgress(0);
-            for (DateTime date = months_ago; date <= months_next; date = date.AddMonths(1))
+            for (DateTime date = months_ago; date <= months_next && !CancellationPending; date = date.AddMonths(1))
             {
                 foreach (CPom prod in pomprod)
                 {
@@ -129,7 +130,7 @@ namespace CommonClasses
                     budget[bi] = (rand.NextDouble() + 0.3) * 3000;
                 }
                 // Stops at the month end or before today, so today itself never gets purchases.
-                for (DateTime day = date; day.Month == date.Month && day < DateTime.Today; day = day.AddDays(1))
+                for (DateTime day = date; day.Month == date.Month && day < DateTime.Today && !CancellationPending; day = day.AddDays(1))
                 {
                     // The upper bound is exclusive, giving 0 to 5 transactions per day.
                     int tr_num = rand.Next(MIN_PURCHASE_COUNT_PER_DAY, MAX_PURCHASE_COUNT_PER_DAY);

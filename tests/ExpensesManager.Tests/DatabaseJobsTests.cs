@@ -115,6 +115,17 @@ namespace ExpensesManager.Tests
             Assert.True(v_purchases.Min(a => a.m_amount) >= 1);
             Assert.Contains(v_purchases, a => a.m_product_id == 8);
             Assert.True(v_progress > 90);
+
+            v_db = TestDatabase.connect();
+            v_generator = new DatabaseExampleGenerator(v_db);
+            bool v_cancelled = false;
+            v_generator.RunWorkerCompleted += (s, e) => { v_cancelled = e.Cancelled; v_done.Set(); };
+            v_done.Reset();
+            v_generator.RunWorkerAsync();
+            v_generator.CancelAsync();
+            Assert.True(v_done.WaitOne(TimeSpan.FromMinutes(5)));
+            Assert.True(v_cancelled);
+            Assert.True(v_db.getNumberTransactions() < 100);
         }
 
         [Fact]
@@ -146,6 +157,10 @@ namespace ExpensesManager.Tests
             v_other.removeArticlesTree(5);
             v_other.importCategories(v_file);
             Assert.Equal(v_db.getProductList().Select(p => v_db.getLinkFromProductID(p.m_id)), v_other.getProductList().Select(p => v_other.getLinkFromProductID(p.m_id)));
+            Assert.ThrowsAny<InvalidOperationException>(() => v_db.exportCategories(new MemoryStream(new byte[10]), false));
+            CExportCategoriesInner v_orphan = new CExportCategoriesInner();
+            v_orphan.m_categories.Add(new CCategory { m_id = 100, m_parent = 99, m_category_name = "Orphan" });
+            Assert.Throws<KeyNotFoundException>(() => v_other.importCategories(v_orphan));
 
             CExportOperations v_refused = new CExportOperations();
             v_refused.m_def_categories.Add(new CCategory { m_id = 3, m_category_name = "Rye" });

@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using CommonClasses;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace ExpensesManager.Tests
@@ -39,6 +40,17 @@ namespace ExpensesManager.Tests
             v_db.setConnectionSource(v_path + ".missing");
             Assert.Contains("Unable to connect to database.", TestDatabase.closingMessageBoxes(v_db.Connect));
             Assert.False(v_db.isConnected());
+
+            // The second of four steps fails: the first one is undone.
+            v_path = TestDatabase.create("db_0_8.sql");
+            using (SqliteConnection v_conn = new SqliteConnection("Data Source=" + v_path))
+            {
+                v_conn.Open();
+                new SqliteCommand("CREATE TABLE Transfers (Transfer_Id INTEGER)", v_conn).ExecuteNonQuery();
+            }
+            v_db.setConnectionSource(v_path);
+            Assert.Contains("from 0.8.0.0 to 1.0.0.3", TestDatabase.closingMessageBoxes(v_db.Connect));
+            Assert.Equal(new Version("0.8.0.0"), CDatabaseManipulator.getDBVersion(v_path));
         }
 
         [Fact]
@@ -180,6 +192,9 @@ namespace ExpensesManager.Tests
             v_read.Money = 250;
             v_db.updateTransfer(v_read);
             Assert.Equal(250, v_db.getTransfers().Single().Money);
+            object v_clear = Activator.CreateInstance(v_db.OdbObject.GetType().Assembly.GetType("System.Data.OleDb.OleDbCommand"), "UPDATE Transfers SET description = NULL", v_db.OdbObject);
+            v_clear.GetType().GetMethod("ExecuteNonQuery").Invoke(v_clear, null);
+            Assert.Equal("", v_db.getTransfers().Single().Description);
             v_db.removeTransfer(v_transfer);
             Assert.Empty(v_db.getTransfers());
 
