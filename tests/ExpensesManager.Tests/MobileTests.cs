@@ -49,6 +49,13 @@ namespace ExpensesManager.Tests
             v_server.EventConnectionClosed = id => v_events.Add("closed " + id);
             v_server.EventFileSent = (id, error) => v_events.Add("sent " + id);
             Assert.True(v_server.listen(v_port));
+            // A client that sends nothing and one that resets in the handshake are dropped.
+            TcpClient v_silent = null;
+            for (int i = 0; v_silent == null && i < 100; i++, Thread.Sleep(50))
+                try { v_silent = new TcpClient("127.0.0.1", v_port); } catch (SocketException) { }
+            TcpClient v_reset = new TcpClient("127.0.0.1", v_port) { LingerState = new LingerOption(true, 0) };
+            v_reset.GetStream().Write(new byte[4], 0, 4);
+            v_reset.Close();
             TCPFileTransfer.FileClientServer v_client = new TCPFileTransfer.FileClientServer();
             v_client.EventFileReceived = ms => v_client_got.Add(Encoding.UTF8.GetString(ms.ToArray()));
             Assert.True(connect(v_client, v_port));
@@ -64,6 +71,7 @@ namespace ExpensesManager.Tests
             v_client.stop();
             Assert.Equal("closed 1", waitFor(v_events));
             v_server.stop();
+            v_silent.Close();
         }
 
         [Fact]

@@ -305,6 +305,8 @@ namespace MobileCommonClasses
                                 client = m_client;
                             }
 
+                            try
+                            {
                             NetworkStream stream = client.GetStream();
 
                             // check guid
@@ -318,7 +320,12 @@ namespace MobileCommonClasses
                             }
                             else
                             {
-                                stream.Read(buf, 0, buf.Length);
+                                // A client that sends nothing is given up after a while, and the
+                                // 16 bytes may come in more than one piece.
+                                stream.ReadTimeout = 5000;
+                                for (int read = 0, got = 1; read < buf.Length && got > 0; read += got)
+                                    got = stream.Read(buf, read, buf.Length - read);
+                                stream.ReadTimeout = Timeout.Infinite;
                             }
 
 
@@ -396,6 +403,17 @@ namespace MobileCommonClasses
 
                                 if (m_listener == null)
                                     break; // only one connection
+                            }
+                            else
+                                client.Close();
+                            }
+                            catch (Exception) when (m_listener != null)
+                            {
+                                // A client that fails is closed, and the server goes on listening.
+                                client.Close();
+                                if (connectionid > 0)
+                                    eventConnectionClosed(connectionid, "");
+                                connectionid = 0;
                             }
                         }
 

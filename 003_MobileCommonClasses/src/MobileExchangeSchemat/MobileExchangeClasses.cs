@@ -51,7 +51,7 @@ namespace MobileExchangeSchemat
         {
             T retval = null;
 
-            using (FileStream stream = new FileStream(_path, FileMode.Open))
+            using (FileStream stream = new FileStream(_path, FileMode.Open, FileAccess.Read))
             {
                 retval = CSerializer<T>.load(stream);
             }
@@ -228,7 +228,7 @@ namespace MobileExchangeSchemat
     public class CExportOperations : CAccountsAndPersons
     {
         [XmlElement(ElementName="Version")]
-        private string m_version = MobileExchangeSchematVersionInfo.SCHEMAT_VERSION;
+        public string m_version = MobileExchangeSchematVersionInfo.SCHEMAT_VERSION;
 
         [XmlArrayAttribute(ElementName = "AddedCategories")]
         [XmlArrayItem(ElementName = "Category")]
