@@ -331,8 +331,8 @@ namespace ExpensesManager
 		}
 		private void OnClickButtonAbout(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			DialogAbout v_about = new DialogAbout();
-			v_about.ShowDialog(this);
+			using (DialogAbout v_about = new DialogAbout())
+				v_about.ShowDialog(this);
 		}
 		#endregion
 
